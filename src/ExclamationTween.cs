@@ -1,0 +1,19 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class ExclamationTween : MonoBehaviour
+{
+    public Tween myTween;
+    void OnEnable()
+    {
+        // Grows the scale by 0.3 relative to its current size and yoyos forever while enabled.
+        myTween = transform.DOScale(0.3f, 0.7f).SetRelative().SetLoops(-1, LoopType.Yoyo);
+    }
+
+    void OnDisable()
+    {
+        // Kills without completing so the object is left at its current scale rather than jumped
+        // to the end.
+        myTween.Kill(false);
+    }
+}
