@@ -114,8 +114,8 @@ public class DailyGangmember : NPC {
     }
 
     private void EscapeBehavior() {
-        waveSettings.RemovePrisoner(this);
         waveSettings.escapedPrisoners++;
+        waveSettings.RemovePrisoner(this);
         waveSettings.CheckVictory();
         Debug.Log("Aight! I escaped");
     }

@@ -167,7 +167,7 @@ public class EndScreen : MonoBehaviour
 
         // Infinite-wave rounds override the reward labels with the current wave's base values, win
         // or lose.
-        if (WaveManager.instance.currSettings != null && WaveManager.instance.currSettings.spawnStyle == WaveSettings.WavesStyle.Infinit)
+        if (WaveManager.instance.currSettings != null && WaveManager.instance.currSettings.spawnStyle == WaveSettings.SpawnStyle.Infinit)
         {
             var currWave = WaveManager.instance.currSettings.currOneWave;
             SoftReward.text = currWave.BaseReward.ToString();

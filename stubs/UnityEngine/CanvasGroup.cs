@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine's CanvasGroup: the alpha of a UI group (0..1) and whether it takes input.
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour
+    {
+        float groupAlpha = 1f;
+
+        public float alpha
+        {
+            get { return groupAlpha; }
+            set { groupAlpha = Mathf.Clamp01(value); }
+        }
+
+        public bool interactable { get; set; } = true;
+
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}

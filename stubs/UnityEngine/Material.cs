@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine's Material: a shader, a main texture and named properties, only kept.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+        }
+
+        public Shader shader { get; set; }
+
+        public Texture mainTexture { get; set; }
+
+        public void SetFloat(string name, float value) => properties[name] = value;
+
+        public void SetTexture(string name, Texture value) => properties[name] = value;
+    }
+}
