@@ -15,6 +15,8 @@ public static class Scene
 {
     public const int WeaponCount = 7;
     public const int RoomCount = 3;
+    /// <summary>The layer of the members' bodies: lock-on drops a target when the ray hits Default.</summary>
+    public const int CharacterLayer = 9;
 
     static Transform prefabs;
 
@@ -22,26 +24,25 @@ public static class Scene
     {
         Add<Account>("Account");
 
-        GameObject managers = Obj("Managers");
-        Database database = managers.AddComponent<Database>();
-        UIManager ui = Add<UIManager>("UI");
-        GameManager game = managers.AddComponent<GameManager>();
-        SpawnManager spawn = managers.AddComponent<SpawnManager>();
-        SoundManager sound = Fill(Add<SoundManager>("Sound"));
-        LevelManager levels = managers.AddComponent<LevelManager>();
-        managers.AddComponent<ObjectiveManager>();
-        WaveManager waves = managers.AddComponent<WaveManager>();
-        managers.AddComponent<EnvironmentManager>();
+        Database database = Add<Database>("Database");
+        UIManager ui = Add<UIManager>("UIManager");
+        GameManager game = Add<GameManager>("GameManager");
+        SpawnManager spawn = Add<SpawnManager>("SpawnManager");
+        SoundManager sound = Fill(Add<SoundManager>("SoundManager"));
+        LevelManager levels = Add<LevelManager>("LevelManager");
+        Add<ObjectiveManager>("ObjectiveManager");
+        WaveManager waves = Add<WaveManager>("WaveManager");
+        Add<EnvironmentManager>("EnvironmentManager");
         MenuStage stage = Add<MenuStage>("MenuStage");
-        MenuManager menu = Add<MenuManager>("Menu");
-        WeaponDealer dealer = managers.AddComponent<WeaponDealer>();
+        MenuManager menu = Add<MenuManager>("MenuManager");
+        WeaponDealer dealer = Add<WeaponDealer>("WeaponDealer");
         ConfirmPurchase confirm = Add<ConfirmPurchase>("ConfirmPurchase");
-        CustomizeMenu customize = managers.AddComponent<CustomizeMenu>();
-        UnibillManager unibill = Add<UnibillManager>("Unibill");
-        managers.AddComponent<FadeManager>();
-        managers.AddComponent<VideoAdHandler>();
-        managers.AddComponent<ShowAdOnLoad>();
-        FreeGoldPopup freeGold = Fill(Add<FreeGoldPopup>("FreeGold"));
+        CustomizeMenu customize = Add<CustomizeMenu>("CustomizeMenu");
+        UnibillManager unibill = Add<UnibillManager>("UnibillManager");
+        Add<FadeManager>("FadeManager");
+        Add<VideoAdHandler>("VideoAdHandler");
+        Add<ShowAdOnLoad>("ShowAdOnLoad");
+        FreeGoldPopup freeGold = Fill(Add<FreeGoldPopup>("FreeGoldPopup"));
         freeGold.Canvas.SetActive(false);
 
         prefabs = Obj("Prefabs").transform;
@@ -109,7 +110,7 @@ public static class Scene
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || field.IsNotSerialized)
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || field.IsDefined(typeof(NonSerializedAttribute)))
                     continue;
                 if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null)
                     continue;
@@ -211,8 +212,8 @@ public static class Scene
         Player player = go.AddComponent<Player>();
         player.playerController = go.AddComponent<FirstPersonController>();
         player.m_touchLook = go.AddComponent<TouchLook>();
-        player.switchController = go.AddComponent<CharacterSwitch>();
-        player.weaponFunctions = go.AddComponent<WeaponFunctions>();
+        player.switchController = Add<CharacterSwitch>("CharacterSwitch", go.transform);
+        player.weaponFunctions = Add<WeaponFunctions>("WeaponFunctions", go.transform);
         player.mainCam = Add<Camera>("mainCam", go.transform);
         player.LockOnLayers = ~0;
 
@@ -349,7 +350,7 @@ public static class Scene
         menu.levelUpScreen = Fill(Add<LevelUpScreen>("LevelUpScreen", root, false));
 
         menu.ConsumablesMenu = Screen("ConsumablesMenu", root);
-        BuyIAP buy = Fill(menu.ConsumablesMenu.AddComponent<BuyIAP>());
+        BuyIAP buy = Fill(Add<BuyIAP>("BuyIAP", menu.ConsumablesMenu.transform));
         buy.iapFunctions = iap;
         IAPData nuke = Add<IAPData>("NukeData", menu.ConsumablesMenu.transform);
         nuke.Name = "Nuke";
@@ -461,12 +462,15 @@ public static class Scene
     {
         GameObject member = Obj("GangMember", prefabs);
         member.tag = "Enemy";
+        member.layer = CharacterLayer;
         BoxCollider body = member.AddComponent<BoxCollider>();
         body.center = new Vector3(0, 1, 0);
         body.size = new Vector3(1, 2, 1);
         GangMember gang = member.AddComponent<GangMember>();
         gang.lodCheck = Add<LODCharacter>("lodCheck", member.transform);
         Fill(gang);
+        foreach (Transform part in member.transform)
+            part.gameObject.layer = CharacterLayer;
         spawn.EnemiesPool.Add(member);
 
         DailyGangmember prisoner = Add<DailyGangmember>("DailyGangmember", prefabs);
@@ -500,6 +504,9 @@ public static class Scene
         character.HitCollider.transform.localPosition = new Vector3(0, 1, 0);
         character.Knife.SetActive(false);
         character.BigWeights.SetActive(false);
+        character.gameObject.layer = CharacterLayer;
+        foreach (Transform part in root)
+            part.gameObject.layer = CharacterLayer;
         return character.gameObject;
     }
 
@@ -600,7 +607,9 @@ public static class Scene
         set.Par = 2 + index;
         level.ObjectiveSets.Add(set);
 
+        Node hideout = Node("HideoutNode", room.transform, centre + new Vector3(0, 0, 12));
         Node criminal = Node("CriminalNode", room.transform, centre + new Vector3(0, 0, -3));
+        criminal.NodeConnections.Add(hideout);
         criminal.CommitsCrime = true;
         criminal.CrimeProbability = 50;
         criminal.BehaviourOptions.Add(Option(GangMember.BehaviourType.Shank, 100, 15));
@@ -612,6 +621,7 @@ public static class Scene
         listener.NPCFillerType = GangMember.FillerType.IdleAndTalking;
         talker.BehaviourOptions.Add(Option(GangMember.BehaviourType.InteractWithOthers, 100, 6));
         talker.ActionNodes.Add(listener);
+        talker.NodeConnections.Add(hideout);
         listener.ActionNodes.Add(talker);
 
         Node walkFrom = Node("WalkerNode", room.transform, centre + new Vector3(5, 0, 2));

@@ -58,7 +58,7 @@ public static class Session
 
     /// <summary>
     /// A button wired to Method on the object of that name (an active one first): the first component
-    /// that has the method, else the GameObject itself.
+    /// that has the method (or a public field of that name, set to arg), else the GameObject itself.
     /// </summary>
     public static void Tap(string target, string arg = null)
     {
@@ -120,7 +120,12 @@ public static class Session
             info.Invoke(target, values);
             return true;
         }
-        return false;
+        // A control bound to a public field, such as the breath button held down.
+        FieldInfo field = target.GetType().GetField(method);
+        if (field == null || arg == null)
+            return false;
+        field.SetValue(target, Convert.ChangeType(arg, field.FieldType, CultureInfo.InvariantCulture));
+        return true;
     }
 
     /// <summary>Each active, enabled Text that shows something, as `name: text`.</summary>

@@ -188,9 +188,8 @@ public class LevelSelectionMenu : MonoBehaviour
 		LevelManager.instance.DailyMission = false;
 		Debug.Log("SELECTED CAMPOAIFN CALLED");
 		SelectedIsDaily = false;
+		SelectedButton = Campaign;
 
-		// Uses SelectedButton, not the Campaign argument, so the caller must have set
-		// SelectedButton beforehand.
 		if (LevelManager.instance.Campaign[SelectedButton] != null)
 		{
 			SoftIcon.SetActive(true);

@@ -33,6 +33,12 @@ public static class Play
         get { return Session.ScreenText(); }
     }
 
+    /// <summary>Level select, the campaign button of that room (1 is the first), play.</summary>
+    public static void Room(int number)
+    {
+        Run("MenuBar.Play", "Campaign" + number + ".ButtonClick", "MenuBar.Play");
+    }
+
     public static void Run(params string[] lines)
     {
         foreach (string line in lines)
