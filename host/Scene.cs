@@ -531,9 +531,7 @@ public static class Scene
         {
             LevelButton(select, "Campaign" + (i + 1), i, false);
             LevelSelectionButton daily = LevelButton(select, "Daily" + (i + 1), i, true);
-            Text timer = Label("DailyTimer" + (i + 1), daily.transform);
-            timer.gameObject.SetActive(false);
-            select.DailyTimers.Add(timer);
+            select.DailyTimers.Add(Label("DailyTimer" + (i + 1), daily.transform));
         }
         Fill(select);
         for (int i = 1; i <= 4; i++)
@@ -672,10 +670,10 @@ public static class Scene
         set.Par = 4;
 
         Node start = Node("CellNode", room.transform, centre + new Vector3(0, 0, -4));
-        Node fork = Node("ForkNode", room.transform, centre + new Vector3(0, 0, 2));
-        Node left = Node("LeftNode", room.transform, centre + new Vector3(-4, 0, 6));
-        Node right = Node("RightNode", room.transform, centre + new Vector3(4, 0, 6));
-        Node exit = Node("ExitNode", room.transform, centre + new Vector3(0, 0, 10));
+        Node fork = Node("ForkNode", room.transform, centre + new Vector3(0, 0, 0));
+        Node left = Node("LeftNode", room.transform, centre + new Vector3(-3, 0, 3));
+        Node right = Node("RightNode", room.transform, centre + new Vector3(3, 0, 3));
+        Node exit = Node("ExitNode", room.transform, centre + new Vector3(0, 0, 6));
         start.NodeConnections.Add(fork);
         fork.NodeConnections.Add(left);
         fork.NodeConnections.Add(right);

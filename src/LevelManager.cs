@@ -104,7 +104,7 @@ public class LevelManager : MonoBehaviour {
                     );
             }
             else {
-                campaignStats = new CampaignStats(currentObjectiveSet.AmountOfEvents, currentObjectiveSet.Par, currentWaveSet.currOneWave.BaseReward, currentWaveSet.currOneWave.BaseXP, currentWaveSet.currOneWave.VideoReward);
+                campaignStats = new CampaignStats(currentObjectiveSet.AmountOfEvents, currentObjectiveSet.Par, currentWaveSet.currOneWave.BaseReward, currentWaveSet.currOneWave.BaseXP, currentWaveSet.currOneWave.VideoReward, 0, 0, true);
             }
             // Dailies are saved at start, so their cooldown and day state persist even if the room
             // is not finished.
