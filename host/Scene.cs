@@ -43,6 +43,7 @@ public static class Scene
         Add<VideoAdHandler>("VideoAdHandler");
         Add<ShowAdOnLoad>("ShowAdOnLoad");
         FreeGoldPopup freeGold = Fill(Add<FreeGoldPopup>("FreeGoldPopup"));
+        Label("FreeGoldText", freeGold.Canvas.transform, "Watch a video for 5 free gold!");
         freeGold.Canvas.SetActive(false);
 
         prefabs = Obj("Prefabs").transform;
@@ -56,7 +57,9 @@ public static class Scene
         BuildDealer(dealer, database, menu);
         BuildConfirm(confirm);
         BuildCustomize(customize, database, menu);
-        Fill(unibill);
+        unibill.VideoRewardButton = Add<Button>("VideoRewardButton", menu.ShopCurrency.transform);
+        unibill.VideoRewardDisabled = Obj("VideoRewardDisabled", menu.ShopCurrency.transform, false);
+        unibill.LockedTime = Label("LockedTime", unibill.VideoRewardDisabled.transform);
         BuildSpawner(spawn);
         BuildRooms(levels, menu);
         BuildLoadingScreen();
@@ -306,6 +309,7 @@ public static class Scene
         ui.TargetCrimeProbability = Add<Slider>("TargetCrimeProbability", ui.ScannedTarget.transform);
         ui.TargetCrimeProbability.maxValue = 100;
         ui.PauseScreen = Screen("PauseScreen", root);
+        Label("PauseTitle", ui.PauseScreen.transform, "Paused");
         ui.retryButton = Add<Button>("Retry", ui.PauseScreen.transform);
         ui.BlackScreen = Screen("BlackScreen", root);
         Fill(ui);
@@ -380,6 +384,14 @@ public static class Scene
         menu.CustomizeMenuScreen = Screen("CustomizeItemScreen", root);
         menu.LevelSelectionMenu = Screen("LevelSelectionMenu", root);
         menu.EndGameScreen = Screen("EndGameScreen", root);
+        Label("EndGameText", menu.EndGameScreen.transform, "You cleared every room!");
+        menu.QuitConfirm = Screen("QuitConfirm", root);
+        Label("QuitText", menu.QuitConfirm.transform, "Quit the game?");
+        menu.AskForRating = Screen("AskForRating", root);
+        Label("RatingText", menu.AskForRating.transform, "Enjoying the game? Rate us!");
+        menu.FacebookFollow = Screen("FacebookFollow", root);
+        Label("FacebookText", menu.FacebookFollow.transform, "Follow us on Facebook!");
+        menu.lastScreenIsLevelSelect = false;
         Fill(menu);
     }
 

@@ -58,7 +58,7 @@ public static class Session
 
     /// <summary>
     /// A button wired to Method on the object of that name (an active one first): the first component
-    /// that has the method (or a public field of that name, set to arg), else the GameObject itself.
+    /// that has the method (or a public field or property of that name, set to arg), else the GameObject.
     /// </summary>
     public static void Tap(string target, string arg = null)
     {
@@ -120,11 +120,15 @@ public static class Session
             info.Invoke(target, values);
             return true;
         }
-        // A control bound to a public field, such as the breath button held down.
+        // A control bound to a public field or property: the breath button held down, a toggle.
         FieldInfo field = target.GetType().GetField(method);
-        if (field == null || arg == null)
+        PropertyInfo property = target.GetType().GetProperty(method);
+        if (arg == null || (field == null && (property == null || !property.CanWrite)))
             return false;
-        field.SetValue(target, Convert.ChangeType(arg, field.FieldType, CultureInfo.InvariantCulture));
+        if (field != null)
+            field.SetValue(target, Convert.ChangeType(arg, field.FieldType, CultureInfo.InvariantCulture));
+        else
+            property.SetValue(target, Convert.ChangeType(arg, property.PropertyType, CultureInfo.InvariantCulture));
         return true;
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for DOTween's tween engine: tweens that move their value on the engine's frames in game time.
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -149,14 +150,26 @@ namespace DG.Tweening
             current.tweens.Add(t);
         }
 
+        // A tween whose setter or callback throws is dropped; the others still run, then the error is passed on.
         void Update()
         {
             float dt = Time.deltaTime;
+            ExceptionDispatchInfo error = null;
             for (int i = 0; i < tweens.Count; i++)
             {
-                if (tweens[i].active) tweens[i].Advance(dt);
+                if (!tweens[i].active) continue;
+                try
+                {
+                    tweens[i].Advance(dt);
+                }
+                catch (Exception e)
+                {
+                    tweens[i].active = false;
+                    if (error == null) error = ExceptionDispatchInfo.Capture(e);
+                }
             }
             tweens.RemoveAll(t => !t.active);
+            if (error != null) error.Throw();
         }
     }
 }
