@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// Builds in code what the game's scene and prefabs would hold: the managers that Account.Awake
@@ -63,6 +64,8 @@ public static class Scene
         BuildSpawner(spawn);
         BuildRooms(levels, menu);
         BuildLoadingScreen();
+        BuildTutorial(ui, levels.Campaign[0]);
+        BuildOffers(menu);
         Fill(game);
     }
 
@@ -602,7 +605,7 @@ public static class Scene
     static CampaignLevel CampaignRoom(int index)
     {
         GameObject room = Obj("Room" + (index + 1));
-        Vector3 centre = new Vector3(100 * index, 0, 0);
+        Vector3 centre = new Vector3(100 * (index + 1), 0, 0);
         CampaignLevel level = room.AddComponent<CampaignLevel>();
         level.Index = index;
         level.Name = RoomNames[index];
@@ -622,7 +625,7 @@ public static class Scene
         criminal.NodeConnections.Add(hideout);
         criminal.CommitsCrime = true;
         criminal.CrimeProbability = 50;
-        criminal.BehaviourOptions.Add(Option(GangMember.BehaviourType.Shank, 100, 15));
+        criminal.BehaviourOptions.Add(Option(GangMember.BehaviourType.Shank, 100, 60));
         Node victim = Node("VictimNode", room.transform, centre + new Vector3(2.5f, 0, -3));
         victim.ActionNodes.Add(criminal);
 
@@ -704,6 +707,92 @@ public static class Scene
         loading.gameObject.AddComponent<ShowMediatedAdOnLoad>();
         loading.OverLay = Obj("OverLay", loading.transform, false);
         Label("LoadingText", loading.OverLay.transform, "Loading...");
+        LoadingScreenTip tip = loading.OverLay.AddComponent<LoadingScreenTip>();
+        tip.textContainer = Label("LoadingTip", loading.OverLay.transform);
+        tip.LoadingTips.AddRange(new[] { "Tip: hold your breath to steady the scope.", "Tip: lock on to read a member's crime probability.", "Tip: shots scare members near the impact." });
+        loading.OverLay.AddComponent<LoadingAnimation>().image = Add<Image>("LoadingCircle", loading.OverLay.transform);
         loading.BlackOverLay = Obj("BlackOverLay", loading.transform, false);
+    }
+
+    // ---------------------------------------------------------------- tutorial and special offers
+
+    static readonly string[] TutorialSteps =
+    {
+        "Welcome to the lookout. Tap to go on.",
+        "Gang members are planning crimes. Stop them before they happen.",
+        "Switch to another lookout.",
+        "Zoom in with your scope.",
+        "Hold your breath to steady the aim.",
+        "Fire!",
+        "Drag to look around the room.",
+        "Crime bars show who is about to strike. Tap to go on.",
+        "Zoom in on a gang member to lock on.",
+        "This one is about to commit a crime. Tap to go on.",
+        "Stop the crime!"
+    };
+
+    /// <summary>
+    /// The tutorial of the first room, off until its object is enabled; its member spawns in the
+    /// line of sight of the room's first lookout.
+    /// </summary>
+    static void BuildTutorial(UIManager ui, CampaignLevel room)
+    {
+        TutorialManager tutorial = Add<TutorialManager>("Tutorial", null, false);
+        for (int i = 0; i < TutorialSteps.Length; i++)
+        {
+            GameObject window = Screen("TutorialWindow" + i, tutorial.transform);
+            Label("TutorialText" + i, window.transform, TutorialSteps[i]);
+            tutorial.TutorialWindows.Add(window);
+        }
+        Transform hud = ui.InterfaceScreen.transform;
+        tutorial.CrimeBar = ui.CrimeBarContainer.gameObject;
+        tutorial.FireButton = Obj("FireButton", hud);
+        tutorial.BreathButton = Obj("BreathButton", hud);
+        tutorial.ZoomButton = Obj("ZoomButton", hud);
+        tutorial.SwitchButton = Obj("SwitchButton", hud);
+        tutorial.TouchPad = Add<TouchPad>("TouchPad", hud);
+        tutorial.spawnNode = Node("TutorialNode", room.transform, room.ObjectiveSets[0].ViewPoints.position + new Vector3(0, -1, -6));
+    }
+
+    static void BuildOffers(MenuManager menu)
+    {
+        SpecialOfferManager offers = Add<SpecialOfferManager>("SpecialOffers", menu.MainMenu.transform);
+        offers.OfferContainer = Obj("OfferContainer", offers.transform).transform;
+        offers.ComboOfferPrefab = Offer("ComboOffer");
+        offers.PopUpOfferPrefab = Offer("PopUpOffer");
+        offers.ProductPrefab = Fill(Add<ProductData>("Product", prefabs)).gameObject;
+
+        OfferContent offer = new OfferContent();
+        offer.Name = "Starter Pack";
+        offer.headerLeft = "Starter Pack";
+        offer.headerRight = "Best deal";
+        offer.offerExpires = true;
+        offer.timeLengthHours = 24;
+        offer.CollectedProducts.Add(Product("Sniper 3", ProductActionType.UnlockWeapon, 3, 4000, 3000));
+        offer.CollectedProducts.Add(Product("Nukes x3", ProductActionType.AddIAP, 1, 800, 600));
+        offers.CollectedOffers.Add(offer);
+    }
+
+    static GameObject Offer(string name)
+    {
+        OfferData data = Add<OfferData>(name, prefabs);
+        data.gameObject.AddComponent<RectTransform>();
+        foreach (string field in new[] { "headerTextLeft", "headerTextRight", "timeLeftTime", "oldPrice", "newPrice" })
+            data.GetType().GetField(field).SetValue(data, Label(field, data.transform).transform);
+        data.TimeLeftText = Label("TimeLeftText", data.transform, "Time left (hours):").transform;
+        data.productContainter = Obj("productContainter", data.transform).transform;
+        return data.gameObject;
+    }
+
+    static ProductContent Product(string name, ProductActionType action, float stars, int oldPrice, int newPrice)
+    {
+        ProductContent product = new ProductContent();
+        product.productName = name;
+        product.myAction = action;
+        product.starAmount = stars;
+        product.powerAmount = stars * 10;
+        product.oldPrice = oldPrice;
+        product.newPrice = newPrice;
+        return product;
     }
 }

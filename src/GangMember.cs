@@ -172,7 +172,7 @@ public class GangMember : NPC {
     }
 
     public void RunFromCrime() {
-        Node toNode = null;
+        toNode = null;
         // With no outgoing connection, the member flees back to the node it came from.
         if (curNode.NodeConnections.Count > 0) {
             toNode = curNode.NodeConnections[UnityEngine.Random.Range(0, curNode.NodeConnections.Count)];

@@ -14,8 +14,31 @@ public class SpecialOfferManager : MonoBehaviour {
 
 	public List<OfferContent> CollectedOffers = new List<OfferContent>();
     public List<OfferContent> CurrentOffers = new List<OfferContent>();
-	
 
+    /// <summary>
+    /// Builds each collected offer from the prefab of myOfferType, with its products, then lays
+    /// the offers out.
+    /// </summary>
+    void Start()
+    {
+        GameObject offerPrefab = (myOfferType == OfferType.ComboOffer) ? ComboOfferPrefab : PopUpOfferPrefab;
+        foreach (OfferContent offer in CollectedOffers)
+        {
+            GameObject offerGO = Instantiate(offerPrefab) as GameObject;
+            offerGO.transform.SetParent(OfferContainer, false);
+            offer.SetRef(offerGO);
+
+            foreach (ProductContent product in offer.CollectedProducts)
+            {
+                GameObject productGO = Instantiate(ProductPrefab) as GameObject;
+                productGO.transform.SetParent(offer.ProductContainer, false);
+                product.SetRef(productGO);
+                product.SetData();
+            }
+            offer.SetData();
+        }
+        SetOfferTransforms();
+    }
 
 	public void SetOfferTransforms ()
     {

@@ -61,7 +61,7 @@ public class CampaignTests
         Play.Room(1);
         GangMember criminal = Member(Criminal);
         GangMember victim = Member(Victim);
-        Play.Run("wait 14");
+        Play.Run("wait 59");
 
         Transform killCam = GameManager.instance.killCam;
         Assert.True(killCam.gameObject.activeSelf);
