@@ -33,7 +33,11 @@ public static class Scene
         LevelManager levels = Add<LevelManager>("LevelManager");
         Add<ObjectiveManager>("ObjectiveManager");
         WaveManager waves = Add<WaveManager>("WaveManager");
-        Add<EnvironmentManager>("EnvironmentManager");
+        EnvironmentManager environment = Add<EnvironmentManager>("EnvironmentManager");
+        environment.menuSettings.skyColor = new Color(0.5f, 0.6f, 0.8f);
+        environment.menuSettings.ambientIntensity = 1;
+        environment.gameSettings.skyColor = new Color(0.2f, 0.2f, 0.3f);
+        environment.gameSettings.ambientIntensity = 0.6f;
         MenuStage stage = Add<MenuStage>("MenuStage");
         MenuManager menu = Add<MenuManager>("MenuManager");
         WeaponDealer dealer = Add<WeaponDealer>("WeaponDealer");

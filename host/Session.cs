@@ -107,7 +107,7 @@ public static class Session
             for (int i = 0; i < parameters.Length; i++)
             {
                 if (i == 0 && arg != null)
-                    values[i] = Convert.ChangeType(arg, parameters[i].ParameterType, CultureInfo.InvariantCulture);
+                    values[i] = Value(arg, parameters[i].ParameterType);
                 else if (parameters[i].HasDefaultValue)
                     values[i] = parameters[i].DefaultValue;
                 else
@@ -126,10 +126,17 @@ public static class Session
         if (arg == null || (field == null && (property == null || !property.CanWrite)))
             return false;
         if (field != null)
-            field.SetValue(target, Convert.ChangeType(arg, field.FieldType, CultureInfo.InvariantCulture));
+            field.SetValue(target, Value(arg, field.FieldType));
         else
-            property.SetValue(target, Convert.ChangeType(arg, property.PropertyType, CultureInfo.InvariantCulture));
+            property.SetValue(target, Value(arg, property.PropertyType));
         return true;
+    }
+
+    static object Value(string arg, Type type)
+    {
+        if (type.IsEnum)
+            return Enum.Parse(type, arg);
+        return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
     /// <summary>Each active, enabled Text that shows something, as `name: text`.</summary>

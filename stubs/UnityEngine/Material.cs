@@ -18,6 +18,8 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => properties[name] = value;
 
+        public float GetFloat(string name) => properties.TryGetValue(name, out object value) ? (float)value : 0f;
+
         public void SetTexture(string name, Texture value) => properties[name] = value;
     }
 }
