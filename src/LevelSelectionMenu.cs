@@ -80,9 +80,9 @@ public class LevelSelectionMenu : MonoBehaviour
             int nextDayUnix = 24*60*60;
             int nowUnix = DateTime.Now.Hour*3600 + DateTime.Now.Minute*60 + DateTime.Now.Second;
 
-            // Seconds since midnight; e.g. a start at 3600 viewed at 7200 leaves 3600 + 86400 -
-            // 7200 = 82800, shown as "23:00:00".
-            int timeLeft = setting.cooldownStartTime + nextDayUnix - nowUnix;
+            // Seconds since midnight; the cooldown ends with the day, so viewed at 7200 it leaves
+            // 86400 - 7200 = 79200, shown as "22:00:00".
+            int timeLeft = nextDayUnix - nowUnix;
             if (setting.cooldownStartTime + nextDayUnix <= nowUnix)
             {
                 TimerCompleted(setting, i);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -125,7 +124,9 @@ public class DailyTests
         Assert.Equal(1, Daily(0).thisDay);
         Play.Run("MenuBar.Play");
         Assert.True(Daily(0).cooldownStarted);
-        Assert.Matches(new Regex(@"DailyTimer1: \d+:\d\d:\d\d\n"), Play.Screen);
+        Assert.Contains("DailyTimer1: ", Play.Screen);
+        TimeSpan shown = TimeSpan.Parse(LevelSelectionMenu.instance.DailyTimers[0].text);
+        Assert.InRange((DateTime.Today.AddDays(1) - DateTime.Now - shown).TotalSeconds, -5, 5);
     }
 
     [Fact]

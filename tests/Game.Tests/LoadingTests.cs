@@ -34,7 +34,10 @@ public class LoadingTests
         Assert.Equal(2, calls);
         Engine.Step(1.1f);
         Assert.False(loading.OverLay.activeSelf);
-        Assert.Equal(2, calls);
+
+        loading.LoadFake(() => calls++);
+        ((ShowMediatedAdOnLoad)loading.GetComponent(typeof(IShowAd))).InvokeClose();
+        Assert.Equal(3, calls);
     }
 
     [Fact]
