@@ -14,10 +14,10 @@ using UnityStandardAssets.CrossPlatformInput;
 /// </summary>
 public static class Scene
 {
-    public const int WeaponCount = 7;
-    public const int RoomCount = 3;
+    const int WeaponCount = 7;
+    const int RoomCount = 3;
     /// <summary>The layer of the members' bodies: lock-on drops a target when the ray hits Default.</summary>
-    public const int CharacterLayer = 9;
+    const int CharacterLayer = 9;
 
     static Transform prefabs;
 
@@ -70,7 +70,6 @@ public static class Scene
         BuildLoadingScreen();
         BuildTutorial(ui, levels.Campaign[0]);
         BuildOffers(menu);
-        Fill(game);
     }
 
     // ---------------------------------------------------------------- helpers
@@ -313,6 +312,7 @@ public static class Scene
         for (int i = 0; i < 2; i++)
             ui.Recticles.Add(Obj("Recticle" + (i + 1), ui.ScopesUI.transform));
         ui.ScannedTarget = Obj("ScannedTarget", ui.ZoomedUI.transform);
+        Label("TargetText", ui.ScannedTarget.transform, "Target locked");
         ui.TargetCrimeProbability = Add<Slider>("TargetCrimeProbability", ui.ScannedTarget.transform);
         ui.TargetCrimeProbability.maxValue = 100;
         ui.PauseScreen = Screen("PauseScreen", root);
