@@ -40,7 +40,10 @@ public class CampaignTests
         Play.Start();
         Play.Room(1);
         GangMember criminal = Member(Criminal);
-        Play.Run("Player.FireWeapon");
+        Session.Tap("Player.FireWeapon");
+        Engine.Step(0.1f);
+        Assert.Equal(Color.white, GameManager.instance.player.weaponFunctions.hitMarker.color);
+        Play.Run("wait 2");
 
         Assert.Equal(Character.animState.Surrendering, Member(Victim).animationCharacter.curState);
         Assert.False(criminal.animationCharacter.animator.enabled);
