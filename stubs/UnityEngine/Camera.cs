@@ -10,26 +10,6 @@ namespace UnityEngine
         public float[] layerCullDistances { get; set; } = new float[32];
 
         // The first enabled camera tagged MainCamera on an active object, else the first enabled camera.
-        public static Camera main
-        {
-            get
-            {
-                Camera first = null;
-                foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
-                {
-                    if (cam.enabled && cam.CompareTag("MainCamera"))
-                    {
-                        return cam;
-                    }
-                    if (cam.enabled && first == null)
-                    {
-                        first = cam;
-                    }
-                }
-                return first;
-            }
-        }
-
         // From the camera's position through the screen point; fieldOfView is vertical, the aspect is the screen's.
         public Ray ScreenPointToRay(Vector3 position)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's CanvasGroup: the alpha of a UI group (0..1) and whether it takes input.
+// Stand-in for UnityEngine's CanvasGroup: the alpha of a UI group (0..1).
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
@@ -10,9 +10,5 @@ namespace UnityEngine
             get { return groupAlpha; }
             set { groupAlpha = Mathf.Clamp01(value); }
         }
-
-        public bool interactable { get; set; } = true;
-
-        public bool blocksRaycasts { get; set; } = true;
     }
 }

@@ -17,7 +17,5 @@ namespace UnityEngine
             get => dir;
             set => dir = value.normalized;
         }
-
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 }
