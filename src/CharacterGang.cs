@@ -48,6 +48,7 @@ public class CharacterGang : Character {
 
         // Staggers the first filler re-roll so members spawned together do not change pose at the
         // same moment.
+        changeFillerStart = Time.time;
         changeCooldown = UnityEngine.Random.Range(2.5f, 15f);
     }
 
@@ -129,9 +130,11 @@ public class CharacterGang : Character {
     public override void SetSurrender(bool isTrue) {
         SetItems(false);
         animator.SetBool("IsSurrendering", isTrue);
-        // prevState is overwritten on every call, so ResetValues restores the state from before
-        // the most recent surrender call.
-        prevState = curState;
+        // prevState keeps the state from before the surrender, so standing up or surrendering again
+        // does not overwrite what ResetValues restores.
+        if (curState != animState.Surrendering && curState != animState.StandingUp) {
+            prevState = curState;
+        }
         if (isTrue) {
             animator.SetFloat("AnimationSpeed", 1);
             // While standing up, the surrender clip is still running backwards, so switching the

@@ -117,6 +117,7 @@ public class CharacterSwitch : MonoBehaviour {
         else if(inTransition && !useCameraSlerp) {
             thePlayer.transform.LookAt(viewPoints);
             thePlayer.transform.eulerAngles = new Vector3(0, thePlayer.transform.eulerAngles.y, 0);
+            inTransition = false;
         }
 
         currentRot = transform.rotation;

@@ -88,6 +88,7 @@ public class GameManager : MonoBehaviour
     public void StopGame()
     {
         GameStarted = false;
+        CancelInvoke("MissionFailed");
         ObjectiveManager.instance.ClearObjectiveSet();
         player.StopFiring();
 

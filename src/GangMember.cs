@@ -179,6 +179,7 @@ public class GangMember : NPC {
         } else {
             toNode = prevNode;
         }
+        RemoveNPCAsTarget();
         prevNode = curNode;
         curNode = toNode;
 
@@ -198,7 +199,6 @@ public class GangMember : NPC {
         startTime = Time.time;
         journeyLength = Vector3.Distance(startPos, endPos);
 
-        RemoveNPCAsTarget();
         // Sprint at four times the speed, easing back to the original over 3 seconds. While
         // running is set, Update keeps the walk animation in step.
         MoveSpeed *= 4f;
@@ -236,8 +236,7 @@ public class GangMember : NPC {
 
         // When re-entering the same node, options already used are dropped, and the roll covers
         // only the probability still left. For example, options 40/30/30 with the first used leave
-        // 60, so the roll is 0 to 59, the second option wins at 30 or below, and the third at 60
-        // or below.
+        // 60, so the roll is 0 to 59, the second option wins below 30, and the third below 60.
         if (node == curNode && history.Count > 0) {
             chosenBehaviourList = new List<Node.BehaviourOption>(node.BehaviourOptions);
             subtractProb = 100;
@@ -269,7 +268,7 @@ public class GangMember : NPC {
 
         // Cumulative thresholds over at most the first four options. A roll past their sum results
         // in idling.
-        if (rand <= chosenBehaviourList[0].Probability) {
+        if (rand < chosenBehaviourList[0].Probability) {
             curOption = chosenBehaviourList[0];
         } else {
             if (chosenBehaviourList.Count == 1) {
@@ -278,7 +277,7 @@ public class GangMember : NPC {
                 return;
             }
 
-            if (rand <= chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability) {
+            if (rand < chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability) {
                 curOption = chosenBehaviourList[1];
             } else {
                 if (chosenBehaviourList.Count == 2) {
@@ -287,7 +286,7 @@ public class GangMember : NPC {
                     return;
                 }
 
-                if (rand <= chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability + chosenBehaviourList[2].Probability) {
+                if (rand < chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability + chosenBehaviourList[2].Probability) {
                     curOption = chosenBehaviourList[2];
                 } else {
                     if (chosenBehaviourList.Count == 3) {
@@ -296,7 +295,7 @@ public class GangMember : NPC {
                         return;
                     }
 
-                    if (rand <= chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability +
+                    if (rand < chosenBehaviourList[0].Probability + chosenBehaviourList[1].Probability +
                                 chosenBehaviourList[2].Probability + chosenBehaviourList[3].Probability) {
                         curOption = chosenBehaviourList[3];
                     } else {
@@ -439,7 +438,7 @@ public class GangMember : NPC {
         if (targetGangMember != null) {
             targetGangMember.SetTargetted(this);
             animationCharacter.SetProvoking();
-            actionTime = Time.time;
+            actionStart = Time.time;
         }
     }
 
@@ -552,7 +551,7 @@ public class GangMember : NPC {
                     if (waitingToProvoke) {
                         targetGangMember.SetTargetted(this);
                         animationCharacter.SetProvoking();
-                        actionTime = Time.time;
+                        actionStart = Time.time;
                         waitingToProvoke = false;
                     }
                     if (actionStart + actionTime < Time.time) {

@@ -187,12 +187,11 @@ public class Player : MonoBehaviour {
                 }
             }
 
-            // Runs even when the raycast missed, in which case hit.point is the default zero
-            // vector.
+            // Runs even when the raycast missed; then there is no impact and every NPC freezes.
             foreach(Transform NPC in ObjectiveManager.instance.NPCs) {
                 // NPCs within about 4.47 units of the impact (sqrMagnitude 20) and facing towards
                 // it react; every other NPC freezes. Each entry must carry a GangMember.
-                if((hit.point - NPC.transform.position).sqrMagnitude <= 20 && Vector3.Dot(NPC.transform.TransformDirection(Vector3.forward), (hit.point - NPC.transform.position)) > 0) {
+                if(hit.collider != null && (hit.point - NPC.transform.position).sqrMagnitude <= 20 && Vector3.Dot(NPC.transform.TransformDirection(Vector3.forward), (hit.point - NPC.transform.position)) > 0) {
                     NPC.GetComponent<GangMember>().ChangeBehaviour();
                 }
                 else {
@@ -204,9 +203,9 @@ public class Player : MonoBehaviour {
             fireStart = Time.time;
 
 
-            // Explosive rounds apply only while a wave is active; each shot spends one and kills
-            // every tracked member within the same 20 squared-distance radius.
-            if(WaveManager.instance.currSettings) {
+            // Explosive rounds apply only while a wave is active; each shot that hits something
+            // spends one and kills every tracked member within the same 20 squared-distance radius.
+            if(WaveManager.instance.currSettings && hit.collider != null) {
                 if(explosiveRounds > 0) {
                     explosiveRounds--;
 

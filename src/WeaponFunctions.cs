@@ -49,13 +49,13 @@ public class WeaponFunctions : MonoBehaviour {
     public float currentRecoil;
 
     /// <summary>
-    /// fovZoomed here is maxZoom modulo the scope zoom, while SetData uses the Database scope's
-    /// zoomLevel directly.
+    /// fovZoomed here is the equipped scope's zoomLevel, while SetData reads it from the Database
+    /// scope at the same index.
     /// </summary>
     public void Init() {
         holdBreath = false;
         zoomedIn = false;
-        fovZoomed = maxZoom % thePlayer.myWeapon.allmyScopes[thePlayer.myWeapon.equipedScope].zoomLevel;
+        fovZoomed = thePlayer.myWeapon.allmyScopes[thePlayer.myWeapon.equipedScope].zoomLevel;
         weaponSway = thePlayer.myWeapon.SwayGravity;
         swaySpeed = thePlayer.myWeapon.SwaySpeed;
         currentRecoil = thePlayer.myWeapon.RecoilPower;
@@ -66,7 +66,7 @@ public class WeaponFunctions : MonoBehaviour {
 
         swaySpeed = thePlayer.myWeapon.SwaySpeed;
         
-        weaponSway = thePlayer.myWeapon.SwaySpeed;
+        weaponSway = thePlayer.myWeapon.SwayGravity;
         currentRecoil = thePlayer.myWeapon.RecoilPower;
     }
 

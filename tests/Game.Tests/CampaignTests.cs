@@ -5,7 +5,7 @@ using Xunit;
 public class CampaignTests
 {
     /// <summary>The members in the order of the room's spawn nodes.</summary>
-    const int Criminal = 0, Victim = 1, Talker = 2, Walker = 4;
+    const int Criminal = 0, Victim = 1, Talker = 2, Listener = 3, Walker = 4;
 
     static GangMember Member(int index)
     {
@@ -79,6 +79,44 @@ public class CampaignTests
     }
 
     [Fact]
+    public void RetryingDuringTheKillCamKeepsTheNewRun()
+    {
+        Play.Start();
+        Play.Room(1);
+        Play.Run("wait 59", "GameManager.ResetGame", "wait 8");
+        Assert.True(GameManager.instance.GameStarted);
+        Assert.DoesNotContain("LoseHeader", Play.Screen);
+    }
+
+    [Fact]
+    public void AShotMakesMembersFleeOrSurrenderUntilTheyGoBackToWhatTheyDid()
+    {
+        Play.Start();
+        Play.Room(1);
+        Node listenerNode = LevelManager.instance.currentObjectiveSet.SpawnNodes[Listener];
+        Assert.Contains(Member(Talker), listenerNode.GangMembersAtPoint);
+        Member(Talker).ChangeBehaviour();
+        Assert.DoesNotContain(Member(Talker), listenerNode.GangMembersAtPoint);
+
+        Member(Listener).Freeze();
+        Play.Run("wait 12");
+        Assert.Equal(Character.animState.IdleAndTalking, Member(Listener).animationCharacter.curState);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AProvokeLastsItsActionTimeFromWhenItFindsItsTarget()
+    {
+        Play.Start();
+        LevelManager.instance.Campaign[0].ObjectiveSets[0].SpawnNodes[Talker].BehaviourOptions[0].behaviourType = GangMember.BehaviourType.Provoke;
+        Play.Run("wait 30");
+        Play.Room(1);
+        Assert.Equal(GangMember.BehaviourType.Provoke, Member(Talker).currentBehaviour);
+        Play.Run("wait 6");
+        Assert.Equal(GangMember.BehaviourType.None, Member(Talker).currentBehaviour);
+    }
+
+    [Fact]
     public void LookoutsSwitchAndWrap()
     {
         Play.Start();
@@ -92,6 +130,10 @@ public class CampaignTests
         Assert.Equal(viewPoints.GetChild(2).position, player.transform.position);
         Assert.False(player.switchController.inTransition);
         Assert.True(Vector3.Angle(player.transform.forward, viewPoints.position - player.transform.position) < 10);
+
+        player.switchController.useCameraSlerp = false;
+        Play.Run("CharacterSwitch.SwitchCharacter 1", "CharacterSwitch.SwitchCharacter 1");
+        Assert.Equal(viewPoints.GetChild(1).position, player.transform.position);
     }
 
     [Fact]
@@ -113,6 +155,21 @@ public class CampaignTests
         Play.Run("WeaponFunctions.ZoomWeapon");
         Assert.Equal(60, player.mainCam.fieldOfView, 1);
         Assert.False(UIManager.instance.ZoomedUI.activeSelf);
+
+        player.weaponFunctions.Init();
+        Play.Run("WeaponFunctions.ZoomWeapon");
+        Assert.Equal(30, player.mainCam.fieldOfView, 1);
+    }
+
+    [Fact]
+    public void TheAimSwaysByTheWeaponsSwayGravity()
+    {
+        Play.Start();
+        Database.instance.Weapons[0].SwaySpeed = 10;
+        Database.instance.Weapons[0].SwayGravity = 0;
+        Play.Room(1);
+        Play.Run("WeaponFunctions.ZoomWeapon");
+        Assert.True(Quaternion.Angle(GameManager.instance.player.mainCam.transform.localRotation, Quaternion.identity) < 0.5f);
     }
 
     [Fact]

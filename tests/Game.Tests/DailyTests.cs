@@ -167,6 +167,18 @@ public class DailyTests
     }
 
     [Fact]
+    public void AnExplosiveRoundIsSpentOnlyOnAShotThatHits()
+    {
+        Play.Start();
+        Play.Run("MenuBar.Play", "MenuBar.Play");
+        Player player = GameManager.instance.player;
+        player.explosiveRounds = 1;
+        player.transform.rotation = Quaternion.Euler(-80, 0, 0);
+        Session.Tap("Player.FireWeapon");
+        Assert.Equal(1, player.explosiveRounds);
+    }
+
+    [Fact]
     public void OnATeamUpDayAWaveTakesOneRoute()
     {
         Play.Start(() =>
