@@ -4,9 +4,16 @@ using DG.Tweening;
 public class ExclamationTween : MonoBehaviour
 {
     public Tween myTween;
+    private Vector3 startScale;
+    void Awake()
+    {
+        startScale = transform.localScale;
+    }
+
     void OnEnable()
     {
-        // Grows the scale by 0.3 relative to its current size and yoyos forever while enabled.
+        // Grows the scale by 0.3 relative to its starting size and yoyos forever while enabled.
+        transform.localScale = startScale;
         myTween = transform.DOScale(0.3f, 0.7f).SetRelative().SetLoops(-1, LoopType.Yoyo);
     }
 

@@ -26,6 +26,7 @@ public class Lightning : MonoBehaviour {
     void OnEnable() {
         doLightning = true;
         startTime = Time.time;
+        LightningStarted = false;
         // Cached on enable, so changing the intensities later has no effect until the component is
         // re-enabled.
         intensityDiff = endIntensity - startIntensity;

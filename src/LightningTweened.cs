@@ -48,16 +48,16 @@ public class LightningTweened : MonoBehaviour {
     }
 
     void PlaySound() {
-        if (aSource != null) {
-            // Picks a random index. Random.value can reach 1, which would give Length and fall
-            // outside the array.
-            aSource.PlayOneShot(SoundClips[Mathf.FloorToInt(SoundClips.Length*Random.value)]);
+        if (aSource != null && SoundClips.Length > 0) {
+            // Picks a random index. The integer Range leaves out Length, so it stays inside the
+            // array.
+            aSource.PlayOneShot(SoundClips[Random.Range(0, SoundClips.Length)]);
         }
     }
 
     void ShowVisuals() {
-        if (LightningVisual != null) {
-            LightningVisual[Mathf.FloorToInt((LightningVisual.Length * Random.value))].CallLightning();
+        if (LightningVisual != null && LightningVisual.Length > 0) {
+            LightningVisual[Random.Range(0, LightningVisual.Length)].CallLightning();
         }
     }
 

@@ -46,7 +46,7 @@ public class MessageCenter : MonoBehaviour {
 
         if (moveUp)
         {
-            tempTextRect.DOLocalMoveY(tempTextRect.position.y + 5, length);
+            tempTextRect.DOLocalMoveY(tempTextRect.localPosition.y + 5, length);
         }
        
         FadeIn(length, parentt);
@@ -102,6 +102,11 @@ public class MessageCenter : MonoBehaviour {
 
     public void ClearAll()
     {
+        // Hidden now; each one's own waitandDie still destroys it.
+        for(int i = 0; i < spawnedMessages.Count; i++)
+        {
+            spawnedMessages[i].gameObject.SetActive(false);
+        }
         spawnedMessages.Clear();
     }
 

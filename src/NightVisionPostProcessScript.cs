@@ -50,6 +50,10 @@ void Start (){
 if (shader == null)
 shader = Shader.Find("Zenmerex/PostProcess/NightVision");
 mat = CheckShaderAndCreateMaterial(shader, mat);
+if (mat == null) {
+enabled = false;
+return;
+}
 if (tex == null)
 Debug.LogWarning("Caution no texture assigned in post process night vision");
         

@@ -9,6 +9,7 @@ public class RandomAnimations : MonoBehaviour {
     /// </summary>
     public void OnEnable() {
         StartNewActivity = Animator.StringToHash("startAnimation");
+        CancelInvoke("SwitchAnimation");
         Invoke("SwitchAnimation", Random.Range(4f, 16f)); 
     }
 

@@ -23,10 +23,9 @@ public class TouchCameraOrbit : MonoBehaviour
 
     void OnEnable()
     {
-        int newWidth = 1200;
-        // Integer division: on screens wider than 1200 the result is 0, and horizontalSpeed/0 is
-        // +infinity, which the clamp turns into 1. On a 600-wide screen the divider is 2, giving
-        // 0.5 at speed 1.
+        float newWidth = 1200;
+        // On screens 1200 wide or wider the divider is 1 or less, which the clamp holds at 1 for
+        // speed 1. On a 600-wide screen the divider is 2, giving 0.5 at speed 1.
         float newDivider = newWidth / Screen.width;
         newHorizontal = Mathf.Clamp((horizontalSpeed / newDivider), 0.25f, 1);
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Shader: found by name, always supported.
+// Stand-in for UnityEngine's Shader: found by name, supported unless a test says otherwise.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
 
-        public bool isSupported => true;
+        public bool isSupported { get; set; } = true;
 
         public static Shader Find(string name)
         {

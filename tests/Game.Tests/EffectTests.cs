@@ -34,6 +34,10 @@ public class EffectTests
         go.SetActive(true);
         Engine.Step(1.5f);
         Assert.InRange(lightning.targetLight.intensity, 3, 5);
+        go.SetActive(false);
+        go.SetActive(true);
+        Engine.Step(1.75f);
+        Assert.InRange(lightning.targetLight.intensity, 5, 7);
 
         GameObject sky = Off("Sky");
         Light flash = sky.AddComponent<Light>();
@@ -55,6 +59,11 @@ public class EffectTests
         Engine.Step(20);
         Assert.True(flash.intensity < tweened.StartIntensity);
         Assert.True(thunder.isPlaying);
+        LightningTweened rain = Off("Rain").AddComponent<LightningTweened>();
+        rain.gameObject.AddComponent<Light>();
+        rain.gameObject.SetActive(true);
+        Engine.Step(1.05f);
+        Assert.Empty(Engine.Exceptions);
 
         LightningBoltParameters bolt = new LightningBoltParameters();
         field.CreateLightningBolt(bolt);
@@ -67,6 +76,7 @@ public class EffectTests
         Play.Start();
         Sea sea = Off("Sea").AddComponent<Sea>();
         sea.ease = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        sea.transform.localEulerAngles = new Vector3(0, 0, 30);
         Plateau plateau = new GameObject("Plateau").AddComponent<Plateau>();
         plateau.axis = Plateau.Axis.Y;
         RotateCamera follower = Off("Follower").AddComponent<RotateCamera>();
@@ -79,12 +89,12 @@ public class EffectTests
             c.gameObject.SetActive(true);
 
         Engine.Step(0.5f);
-        Assert.Equal(-2, Mathf.DeltaAngle(0, sea.transform.localEulerAngles.z), 1);
+        Assert.Equal(28, Mathf.DeltaAngle(0, sea.transform.localEulerAngles.z), 1);
         Assert.Equal(0.5f, spinner.image.fillAmount, 1);
         Engine.Step(0.2f);
         Assert.Equal(1.3f, exclamation.transform.localScale.x, 2);
         Engine.Step(0.3f);
-        Assert.Equal(2, Mathf.DeltaAngle(0, sea.transform.localEulerAngles.z), 1);
+        Assert.Equal(32, Mathf.DeltaAngle(0, sea.transform.localEulerAngles.z), 1);
         Assert.Equal(1f, spinner.image.fillAmount, 1);
         Assert.Equal(10, plateau.transform.eulerAngles.y, 0);
         Assert.True(Quaternion.Angle(follower.transform.rotation, follower.rotateToThis.rotation) < 0.1f);
@@ -93,6 +103,9 @@ public class EffectTests
         Vector3 scale = exclamation.transform.localScale;
         Engine.Step(0.5f);
         Assert.Equal(scale, exclamation.transform.localScale);
+        exclamation.gameObject.SetActive(true);
+        Engine.Step(0.7f);
+        Assert.Equal(1.3f, exclamation.transform.localScale.x, 2);
     }
 
     [Fact]
@@ -113,6 +126,10 @@ public class EffectTests
         Assert.DoesNotContain("Double kill!", Play.Screen);
         Engine.Step(0.5f);
         Assert.DoesNotContain("Headshot!", Play.Screen);
+        messages.transform.position = new Vector3(640, 360, 0);
+        messages.ShowFeedbackMessage("Wave 2", 1, true);
+        Engine.Step(0.5f);
+        Assert.InRange(messages.transform.GetChild(0).localPosition.y, 1, 4);
 
         LoadingScreenTip tip = Off("Tip").AddComponent<LoadingScreenTip>();
         tip.textContainer = new GameObject("TipText").AddComponent<Text>();
@@ -141,6 +158,13 @@ public class EffectTests
         Assert.Same(night.shader, mat.shader);
         Assert.Equal(16, mat.GetFloat("_LineTiling"));
         Assert.Equal(0.1f, mat.GetFloat("_saturation"));
+        NightVisionPostProcessScript blind = Off("Blind").AddComponent<NightVisionPostProcessScript>();
+        blind.shader = Shader.Find("Unsupported");
+        blind.shader.isSupported = false;
+        blind.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.False(blind.enabled);
+        Assert.Empty(Engine.Exceptions);
 
         shooter.ShootWeapon();
         Assert.Contains(Engine.Objects, go => go.name == "Dust(Clone)" && go.transform.position == new Vector3(0, 0, 9.5f));
