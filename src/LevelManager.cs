@@ -215,9 +215,9 @@ public class LevelManager : MonoBehaviour {
             MenuManager.instance.ShowEndScreen = true;
         }
 
-        // CampaignLevel is also raised past the last room, and SetCampaign would then index
-        // outside Campaign.
-        Account.instance.CampaignLevel++;
+        // CampaignLevel moves to the next room but stays on the last one, as SetCampaign indexes
+        // Campaign with it.
+        Account.instance.CampaignLevel = Mathf.Min(Account.instance.CampaignLevel + 1, Campaign.Count - 1);
         Account.instance.SoftCurrency += campaignStats.Reward;
         Account.instance.Experience += campaignStats.XP;
         Account.instance.YakuzaTokens += campaignStats.YakuzaToken;

@@ -63,13 +63,12 @@ public class LevelSelectionMenu : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Stops at the first daily without a running cooldown, so later dailies' timers are not
-        // updated that frame.
+        // Dailies without a running cooldown are skipped.
         for (int i = 0; i < LevelManager.instance.Daily.Count; i++)
         {
             WaveSettings setting = LevelManager.instance.Daily[i];
             if (!setting.cooldownStarted)
-                return;
+                continue;
             // Any change of day ends the cooldown, so it lasts until midnight, not a full 24
             // hours.
             if (Mathf.Abs(DateTime.Now.DayOfYear - setting.cooldownStartDay) > 0)
@@ -154,8 +153,8 @@ public class LevelSelectionMenu : MonoBehaviour
 			SelectedButton = dailyIDlocal;
 			SelectedIsDaily = true;
 
-			// Dailies show the first everyDay entry's gold with the hard icon.
-			Reward_SoftCurrencyText.text = MM.ConvertToSortedString(LevelManager.instance.Daily[SelectedButton].everyDay[0].gold);
+			// Dailies show the current day's gold with the hard icon.
+			Reward_SoftCurrencyText.text = MM.ConvertToSortedString(LevelManager.instance.Daily[SelectedButton].currDay.gold);
 			SoftIcon.SetActive(false);
 			HardIcon.SetActive(true);
 			LevelNumber.text = (dailyIDlocal+1).ToString();
@@ -277,8 +276,8 @@ public class LevelSelectionMenu : MonoBehaviour
             }
         }
 
-        // The unlocked count is capped two below the daily count, e.g. with 7 dailies at most 5.
-        UnlockedLevels = Mathf.Clamp(UnlockedLevels, 0, LevelManager.instance.Daily.Count-2);
+        // The unlocked count is kept within the daily count, e.g. with 7 dailies at most 7.
+        UnlockedLevels = Mathf.Clamp(UnlockedLevels, 0, LevelManager.instance.Daily.Count);
 
 		for (int i=0; i<ButtonList.Length; i++)
 		{

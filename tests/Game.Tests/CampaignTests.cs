@@ -290,5 +290,7 @@ public class CampaignTests
         Assert.Equal(1, PlayerPrefs.GetInt("GameCompleted"));
         Play.Run("UIManager.QuitToMenu");
         Assert.True(MenuManager.instance.EndGameScreen.activeSelf);
+        Play.Run("MenuBar.Play");
+        Assert.Empty(Engine.Exceptions);
     }
 }

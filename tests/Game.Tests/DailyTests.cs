@@ -136,9 +136,12 @@ public class DailyTests
         {
             PlayerPrefs.SetInt("cooldownStarted0", 1);
             PlayerPrefs.SetInt("cooldownStartDay0", DateTime.Now.AddDays(-1).DayOfYear);
+            PlayerPrefs.SetInt("cooldownStarted1", 1);
+            PlayerPrefs.SetInt("cooldownStartDay1", DateTime.Now.AddDays(-1).DayOfYear);
         });
         Play.Run("MenuBar.Play");
         Assert.False(Daily(0).cooldownStarted);
+        Assert.False(Daily(1).cooldownStarted);
         Assert.Equal(0, PlayerPrefs.GetInt("cooldownStarted0"));
         Play.Run("MenuBar.Play");
         Assert.True(GameManager.instance.GameStarted);
