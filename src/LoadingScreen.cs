@@ -145,6 +145,7 @@ public class LoadingScreen : MonoBehaviour
 
     float FakeLoad;
     bool isFakeLoading;
+    Action fakeCallBack;
     void Update()
     {
         if (isFakeLoading)
@@ -155,7 +156,18 @@ public class LoadingScreen : MonoBehaviour
             {
                 isFakeLoading = false;
                 BlackOverLay.SetActive(true);
-                ad.Show();
+                if (ad != null)
+                {
+                    ad.Show();
+                }
+                else
+                {
+                    Invoke("SafetyClose", 1f);
+                    if (fakeCallBack != null)
+                    {
+                        fakeCallBack();
+                    }
+                }
             }
         }
         else
@@ -195,6 +207,7 @@ public class LoadingScreen : MonoBehaviour
     public void LoadFake(Action cb)
     {
         FakeLoad = 0;
+        fakeCallBack = cb;
         if (ad != null)
         {
             ad.OnCloseCallBack += OnFakeLoadClose;

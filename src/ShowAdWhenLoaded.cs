@@ -57,7 +57,7 @@ public class ShowAdWhenLoaded : MonoBehaviour, IShowAd
         error = true;
         // Failure raises OnFailCallBack and then runs OnClose. Because error is set,
         // OnCloseCallBack is skipped, so subscribers get only one of the two.
-        OnFailCallBack();
+        if (OnFailCallBack != null) OnFailCallBack();
         OnClose();
     }
 
@@ -70,7 +70,7 @@ public class ShowAdWhenLoaded : MonoBehaviour, IShowAd
 
         if(!error)
         {
-            OnCloseCallBack();
+            if (OnCloseCallBack != null) OnCloseCallBack();
         }
     }
 

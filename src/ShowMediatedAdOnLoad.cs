@@ -93,7 +93,7 @@ public class ShowMediatedAdOnLoad : MonoBehaviour, IShowAd
     void OnError(string err = "")
     {
         error = true;
-        OnFailCallBack();
+        if (OnFailCallBack != null) OnFailCallBack();
         OnClose();
     }
 
@@ -126,7 +126,7 @@ public class ShowMediatedAdOnLoad : MonoBehaviour, IShowAd
         }
         if (!error)
         {
-            OnCloseCallBack();
+            if (OnCloseCallBack != null) OnCloseCallBack();
         }
     }
 
@@ -174,6 +174,6 @@ public class ShowMediatedAdOnLoad : MonoBehaviour, IShowAd
 
     public void InvokeClose()
     {
-        OnCloseCallBack();
+        if (OnCloseCallBack != null) OnCloseCallBack();
     }    
 }

@@ -38,6 +38,26 @@ public class LoadingTests
         loading.LoadFake(() => calls++);
         ((ShowMediatedAdOnLoad)loading.GetComponent(typeof(IShowAd))).InvokeClose();
         Assert.Equal(3, calls);
+
+        // Its callbacks are cleared now: a later close has no one to tell.
+        ((ShowMediatedAdOnLoad)loading.GetComponent(typeof(IShowAd))).Timeout();
+        ((ShowMediatedAdOnLoad)loading.GetComponent(typeof(IShowAd))).InvokeClose();
+        Assert.Equal(3, calls);
+    }
+
+    [Fact]
+    public void WithoutAnAdTheFakeLoadOfAQuitStillEnds()
+    {
+        Play.Start();
+        Play.Room(1);
+        LoadingScreen loading = new GameObject("PlainLoading").AddComponent<LoadingScreen>();
+        loading.OverLay = new GameObject("PlainOverLay");
+        loading.BlackOverLay = new GameObject("PlainBlackOverLay");
+        Play.Run("UIManager.QuitToMenu");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(MenuManager.instance.MainMenu.activeSelf);
+        Assert.False(loading.OverLay.activeSelf);
+        Assert.False(loading.BlackOverLay.activeSelf);
     }
 
     [Fact]
@@ -83,5 +103,12 @@ public class LoadingTests
         Assert.Equal(1, calls);
         Engine.Step(1.1f);
         Assert.False(loading.OverLay.activeSelf);
+
+        // The fake load cleared the fail callbacks; the next failure still closes the ad.
+        ad.Show();
+        loading.Load("Menu_Lightmapped");
+        Engine.Step(0.5f);
+        Assert.False(loading.OverLay.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 }
