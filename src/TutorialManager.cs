@@ -86,6 +86,8 @@ public class TutorialManager : MonoBehaviour
         Debug.Log("QuitTutorial");
 
         CancelInvoke("CloseAndNext");
+        isActive = false;
+        if (tutState == 9) Time.timeScale = 1;
 
         TouchPad.gameObject.SetActive(true);
 
@@ -111,7 +113,7 @@ public class TutorialManager : MonoBehaviour
     {
         if (FadeManager.instance.inTransition)
         {
-            curTutorialWindow.SetActive(false);
+            if (curTutorialWindow != null) curTutorialWindow.SetActive(false);
 
             FadeManager.instance.DoFade(null, tut.GetComponent<CanvasGroup>());
         }
@@ -241,6 +243,7 @@ public class TutorialManager : MonoBehaviour
 
     public void CrimeStopped()
     {
+        if (!isActive) return;
         CloseTutorialWindow();
     }
 }

@@ -40,4 +40,39 @@ public class TutorialTests
         Assert.True(tutorial.FireButton.activeSelf && tutorial.BreathButton.activeSelf && tutorial.ZoomButton.activeSelf);
         Assert.True(tutorial.SwitchButton.activeSelf && tutorial.TouchPad.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void QuittingTheTutorialEndsIt()
+    {
+        Play.Start();
+        Play.Room(1);
+        Play.Run("Tutorial.SetActive true");
+        for (int step = 0; step < 5; step++)
+            Play.Run("Tutorial.CloseAndNext");
+        Assert.Contains("TutorialText5: Fire!", Play.Screen);
+        Play.Run("Tutorial.QuitTutorial", "Player.FireWeapon", "Tutorial.FireWeapon");
+        Assert.Contains("Header: All Crimes have been prevented!\n", Play.Screen);
+        Assert.DoesNotContain("TutorialText", Play.Screen);
+        Assert.True(TutorialManager.instance.FireButton.activeSelf);
+
+        Play.Run("UIManager.QuitToMenu");
+        Play.Room(1);
+        Play.Run("GameManager.ResetGame");
+        for (int step = 0; step < 9; step++)
+            Play.Run("Tutorial.CloseAndNext");
+        Assert.Contains("TutorialText9: This one", Play.Screen);
+        Play.Run("Tutorial.QuitTutorial");
+        Assert.Equal(1, UnityEngine.Time.timeScale);
+    }
+
+    [Fact]
+    public void TheTutorialStartsDuringAFade()
+    {
+        Play.Start();
+        Play.Room(1);
+        // The settings menu is still fading in when the tutorial starts.
+        Session.Tap("MenuManager.ShowSettingsMenu");
+        Play.Run("Tutorial.SetActive true");
+        Assert.Contains("TutorialText0: Welcome", Play.Screen);
+    }
 }
