@@ -72,6 +72,7 @@ public class Account : MonoBehaviour
         if ((FindObjectOfType(typeof(UnibillManager)) as UnibillManager) != null) (FindObjectOfType(typeof(UnibillManager)) as UnibillManager).Init();
         if ((FindObjectOfType(typeof(FadeManager)) as FadeManager) != null) (FindObjectOfType(typeof(FadeManager)) as FadeManager).Init();
 
+        HighestLevelUnlocked = LevelManager.instance.Campaign.Count;
         for (int i = 0; i < LevelManager.instance.Campaign.Count; i++)
         {
             if(!LevelManager.instance.Campaign[i].Unlocked)

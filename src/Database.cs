@@ -220,6 +220,13 @@ public class Database : MonoBehaviour {
 
         Clothing[0].Unlocked = true;
 
+        for (int i = 0; i < Hats.Count; i++) {
+            Hats[i].Unlocked = System.Convert.ToBoolean(PlayerPrefs.GetInt("Hats" + i + "Unlocked", 0));
+        }
+        for (int i = 0; i < Glasses.Count; i++) {
+            Glasses[i].Unlocked = System.Convert.ToBoolean(PlayerPrefs.GetInt("Glasses" + i + "Unlocked", 0));
+        }
+
         WaveManager tmp = FindObjectOfType(typeof(WaveManager)) as WaveManager;
 
         for (int i = 0; i < tmp.iapfunctions.IAPuses.Length; i++) {

@@ -138,6 +138,7 @@ public class EndScreen : MonoBehaviour
             // Currency and XP rows are visible only for dailies, so campaign wins hide the amounts
             // set above.
             SoftCurrency.SetActive(stats.isDaily);
+            HardCurrency.SetActive(stats.isDaily);
             XP.SetActive(stats.isDaily);
         }
         else // lose

@@ -326,13 +326,13 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Formats S as currency and then strips ".00", the "$" sign and turns "," into ".". This
-    /// assumes a culture with a dollar sign and comma grouping. Example: 12345 becomes
+    /// Formats S as currency and then strips ".00", the "$" sign and turns "," into ".". The
+    /// en-US culture gives the dollar sign and comma grouping on any phone. Example: 12345 becomes
     /// "$12,345.00", then "12.345".
     /// </summary>
     public string ConvertToSortedString(int S)
     {
-        string value = S.ToString("C");
+        string value = S.ToString("C", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
         value = value.Replace(".00", string.Empty);
         value = value.Replace(",", ".");
         value = value.Replace("$", string.Empty);

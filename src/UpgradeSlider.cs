@@ -17,16 +17,19 @@ public class UpgradeSlider : MonoBehaviour
 
     public void ShowNewStats(float compareWith)
     {
+        // With the inverted display both values are compared and shown as the bars show them.
+        float shownNormal = flipValue ? slideCurActual.minValue + (slideCurActual.maxValue - normalValue) : normalValue;
+        float shownCompare = flipValue ? slideCurActual.minValue + (slideCurActual.maxValue - compareWith) : compareWith;
         // Only one side slider moves. The other keeps its last value until SetNewValue is called.
-        if (compareWith < normalValue)
+        if (shownCompare < shownNormal)
         {
-            this.slideLessShown.value = compareWith;
+            this.slideLessShown.value = shownCompare;
         }
         else
         {
-            if (compareWith > normalValue)
+            if (shownCompare > shownNormal)
             {
-                this.slideOver.value = compareWith;
+                this.slideOver.value = shownCompare;
             }
             else
             {

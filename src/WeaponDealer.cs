@@ -92,9 +92,8 @@ public class WeaponDealer : MonoBehaviour
 
     public void CloseWeaponDealer()
     {
-        // The equipped index is used as a position within the current category, so it only points
-        // at the equipped weapon when that category holds it at that index.
-        curWeapon = curCategory.WeaponsInCategory[GameManager.instance.player.myCustomization.EquippedWeapon];
+        // The equipped index points into the database list, whichever category is open.
+        curWeapon = Database.instance.Weapons[GameManager.instance.player.myCustomization.EquippedWeapon];
         curWep = curWeapon.MenuModel;
         weaponStats.SetWeapon(curWeapon);
         TweenToTable();
@@ -173,8 +172,8 @@ public class WeaponDealer : MonoBehaviour
         // Switching category always starts at the first weapon in it, and throws when the category
         // is empty.
         curCategory = weaponCategories[index];
-        int i = 0;
-        SelectWeapon(i);
+        curIndex = 0;
+        SelectWeapon(curIndex);
     }
 
     public void EquipWeapon()
@@ -184,7 +183,7 @@ public class WeaponDealer : MonoBehaviour
         curCategory.WeaponsInCategory[curIndex].MenuModel.GetComponent<WeaponItem>().WeaponModel.gameObject.SetActive(false);
         GameManager.instance.player.myCustomization.SetWeapon(curWeapon.myIndex);
         GameManager.instance.player.SetWeapon();
-        SelectWeapon(curWeapon.myIndex);
+        SelectWeapon(curCategory.WeaponsInCategory.IndexOf(curWeapon));
         MenuStage.instance.UpdateGun(MenuManager.instance.PlayerCustomization.EquippedWeapon);
         // Saves after every equip, so each choice reaches the account at once.
         Account.instance.Save();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -33,7 +34,12 @@ public class MenuTests
     {
         Play.Start();
         WeaponItem first = Database.instance.Weapons[0].MenuModel;
-        Play.Run("MenuBar.Weapons");
+        UpgradeSlider recoil = WeaponDealer.instance.weaponStats.Recoil;
+        // Recoil inverted on a bar of 10: the first weapon's 2 shows as 8, a candidate's 1.8 as 8.2.
+        recoil.flipValue = true;
+        Play.Run("MenuBar.Weapons", "Recoil.ShowNewStats 1.8");
+        Assert.Equal(10 - 1.8f, recoil.slideOver.value, 3);
+        Assert.Equal(10 - 2f, recoil.slideLessShown.value, 3);
         Assert.Equal(first.SelectedPosition.position, first.WeaponModel.position);
         Assert.Equal(MenuStage.instance.MenuPositions[(int)MenuStage.MenuState.WeaponDealer].position, MenuStage.instance.stageCam.position);
         Assert.Contains("WeaponName: Sniper 1\nWeaponSubname: Mark 1\nScopeName: Red Dot 1\nMuzzleName: Flash Hider 1\n", Play.Screen);
@@ -55,12 +61,21 @@ public class MenuTests
         Play.Run("MenuBar.Home");
         Assert.True(MenuManager.instance.MainMenu.activeSelf);
         Assert.False(WeaponDealer.instance.WeaponDealerScreen.activeSelf);
+
+        // A second category, holding the last two weapons.
+        WeaponDealer.instance.weaponCategories.Add(new WeaponDealer.WeaponCategory { WeaponsInCategory = { Database.instance.Weapons[5], Database.instance.Weapons[6] } });
+        Play.Run("MenuBar.Weapons", "WeaponDealer.NextWeapon 1", "WeaponDealer.ShowWeaponUpgradeScreen 1", "WeaponDealer.NextWeapon 1");
+        Assert.Contains("WeaponName: Sniper 7\n", Play.Screen);
+        Play.Run("WeaponDealer.EquipWeapon", "MenuBar.Home", "MenuBar.Weapons");
+        Assert.Contains("WeaponName: Sniper 7\n", Play.Screen);
+        Assert.Equal(6, PlayerPrefs.GetInt("EquippedWeapon"));
     }
 
     [Fact]
     public void CustomizeBuysWithEnoughCurrencyAndEquips()
     {
         Play.Start(Rich);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Play.Run("MenuBar.Customize", "CustomizeMenu.SelectWeapon 2");
         Assert.Contains("ItemName: Suit\nSoftPrice: 1.000\nHardPrice: 10\n", Play.Screen);
 
@@ -286,6 +301,11 @@ public class MenuTests
         Database.instance.Weapons[3].allmyScopes[1].Unlocked = true;
         WaveManager.instance.iapfunctions.IAPuses[4] = 6;
         GameManager.instance.player.myCustomization.EquippedMuzzle = 1;
+        CustomizeItem hat = new GameObject("Hat").AddComponent<CustomizeItem>();
+        CustomizeItem glasses = new GameObject("Glasses").AddComponent<CustomizeItem>();
+        Database.instance.Hats.Add(hat);
+        Database.instance.Glasses.Add(glasses);
+        hat.Unlocked = glasses.Unlocked = true;
         Account.instance.Save();
 
         Play.Restart();
@@ -298,5 +318,12 @@ public class MenuTests
         Assert.Equal(6, WaveManager.instance.iapfunctions.IAPuses[4]);
         Assert.Equal(1, GameManager.instance.player.myCustomization.EquippedMuzzle);
         Assert.Contains(3, Account.instance.WeaponInventory);
+
+        // The host's scene has no hats or glasses: the same two items again, loaded as at a start.
+        Database.instance.Hats.Add(hat = new GameObject("Hat").AddComponent<CustomizeItem>());
+        Database.instance.Glasses.Add(glasses = new GameObject("Glasses").AddComponent<CustomizeItem>());
+        Database.instance.Load();
+        Assert.True(hat.Unlocked);
+        Assert.True(glasses.Unlocked);
     }
 }
