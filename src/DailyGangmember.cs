@@ -61,7 +61,7 @@ public class DailyGangmember : NPC {
         myBodyType = (BodyType)Random.Range(0,4);
         
         //pick a character
-        GameObject npc = Instantiate(SpawnManager.instance.GetCharacter(((int)myRaceType * 8) + ((int)myBodyType * 2) + Random.Range(0,2)), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject npc = Instantiate(SpawnManager.instance.GetCharacter(((int)myRaceType * 8) + ((int)myBodyType * 2) + Random.Range(0,2)), Vector3.zero, Quaternion.identity);
         npc.transform.parent = transform;
         npc.transform.position = CharacterPoint.position;
         npc.transform.rotation = CharacterPoint.rotation;

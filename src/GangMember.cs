@@ -103,12 +103,12 @@ public class GangMember : NPC {
 
         GameObject character = null;
         if (myBodyType == BodyType.Boss) {
-            character = Instantiate(SpawnManager.instance.GetBoss((int)myRaceType), Vector3.zero, Quaternion.identity) as GameObject;
+            character = Instantiate(SpawnManager.instance.GetBoss((int)myRaceType), Vector3.zero, Quaternion.identity);
         } else {
             // Prefab index = race * 8 + body * 2 + a random 0 or 1 (two skins per body). For
             // example, Asian (2) and Fat (2) give 20 or 21. Boss is excluded because body 4 would
             // run into the next race's block.
-            character = Instantiate(SpawnManager.instance.GetCharacter((int)myRaceType * 8 + (int)myBodyType * 2 + UnityEngine.Random.Range(0, 2)), Vector3.zero, Quaternion.identity) as GameObject;
+            character = Instantiate(SpawnManager.instance.GetCharacter((int)myRaceType * 8 + (int)myBodyType * 2 + UnityEngine.Random.Range(0, 2)), Vector3.zero, Quaternion.identity);
         }
         character.transform.parent = this.transform;
         character.transform.position = CharacterPoint.position;

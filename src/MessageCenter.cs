@@ -26,7 +26,7 @@ public class MessageCenter : MonoBehaviour {
     public void ShowFeedbackMessage(string message, float length, bool moveUp = false)
     {
 
-        GameObject parentt = GameObject.Instantiate(messageGO) as GameObject;
+        GameObject parentt = GameObject.Instantiate(messageGO);
 
         // Adding to the list before SetOrder runs puts the newest message at the bottom of the
         // stack.

@@ -49,7 +49,7 @@ public class ProductContent {
             myData.nameText.text = productName;
             myData.starsValue.text = starAmount.ToString();
             myData.PowerValue.text = powerAmount.ToString();
-            float percentage = ((float)100 / (float)oldPrice);
+            float percentage = 100f / oldPrice;
             myData.DiscountText.text = ((oldPrice - newPrice) * percentage).ToString();
         }
 	}

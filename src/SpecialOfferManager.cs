@@ -24,13 +24,13 @@ public class SpecialOfferManager : MonoBehaviour {
         GameObject offerPrefab = (myOfferType == OfferType.ComboOffer) ? ComboOfferPrefab : PopUpOfferPrefab;
         foreach (OfferContent offer in CollectedOffers)
         {
-            GameObject offerGO = Instantiate(offerPrefab) as GameObject;
+            GameObject offerGO = Instantiate(offerPrefab);
             offerGO.transform.SetParent(OfferContainer, false);
             offer.SetRef(offerGO);
 
             foreach (ProductContent product in offer.CollectedProducts)
             {
-                GameObject productGO = Instantiate(ProductPrefab) as GameObject;
+                GameObject productGO = Instantiate(ProductPrefab);
                 productGO.transform.SetParent(offer.ProductContainer, false);
                 product.SetRef(productGO);
                 product.SetData();

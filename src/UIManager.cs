@@ -218,7 +218,7 @@ public class UIManager : MonoBehaviour
 
         NPCStats newStats = new NPCStats();
 
-        GameObject crimeBarRef = Instantiate(crimeBarTemplate.gameObject, crimeBarTemplate.transform.position, crimeBarTemplate.transform.rotation) as GameObject;
+        GameObject crimeBarRef = Instantiate(crimeBarTemplate.gameObject, crimeBarTemplate.transform.position, crimeBarTemplate.transform.rotation);
         crimeBarRef.transform.SetParent(CrimeBarContainer.transform);
 
         newStats.Target = target;
