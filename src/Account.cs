@@ -164,7 +164,7 @@ public class Account : MonoBehaviour
             PlayerLevel++;
             Experience -= target;
             int currency = (PlayerLevel == MaxLevel ? 10 : 2);
-            HardCurrency += (PlayerLevel == MaxLevel ? 10 : 2);
+            HardCurrency += currency;
             Save();
 
             MenuManager.instance.ShowLevelUp(PlayerLevel, currency);

@@ -100,7 +100,6 @@ public class CharacterSwitch : MonoBehaviour {
             // The lerp factor grows with elapsed unscaled time, so it reaches 1 after
             // 1/cameraLerpSpeed seconds even if the game is paused.
             float distCovered = (Time.unscaledTime - startTime) * cameraLerpSpeed;
-            float fracJourney = distCovered / journeyLength;
             switchCam.transform.position = Vector3.Lerp(switchCam.transform.position, mainCam.transform.position, distCovered);
 
             float dist = Vector3.Distance(switchCam.transform.position, mainCam.transform.position);

@@ -225,9 +225,7 @@ public class EndScreen : MonoBehaviour
         minutes = Mathf.Floor(time / 60f);
         StringBuilder builder = new StringBuilder();
         builder.AppendFormat("{0:00}:{1:00}", minutes, seconds);
-        string time2 = builder.ToString();
-
-        return time2;
+        return builder.ToString();
     }
 
     public void CloseEndScreen()

@@ -232,7 +232,6 @@ public class GangMember : NPC {
 
         List<Node.BehaviourOption> chosenBehaviourList;
         int subtractProb = 0;
-        int maxRandom = 100;
 
         // When re-entering the same node, options already used are dropped, and the roll covers
         // only the probability still left. For example, options 40/30/30 with the first used leave
@@ -246,7 +245,6 @@ public class GangMember : NPC {
                     subtractProb -= behaviour.Probability;
                 }
             }
-            maxRandom -= subtractProb;
         } else {
             chosenBehaviourList = new List<Node.BehaviourOption>(node.BehaviourOptions);
             subtractProb = 100;

@@ -104,9 +104,6 @@ public class LevelSelectionMenu : MonoBehaviour
 	{
 		if (ButtonList.Length == 0)
 			return;
-
-		// Tiers are 900 units apart; level 12 gives (2 - 1) * -900 = -900.
-		int snapTier = (Account.instance.CampaignLevel % 10 - 1) * -900;
 	}
 
 	public void StartTierDrag()
@@ -230,7 +227,6 @@ public class LevelSelectionMenu : MonoBehaviour
 		}
 
 		CampaignLevel selectedLevel = LevelManager.instance.Campaign [SelectedButton];
-		ObjectiveSet selectedObjectiveSet = selectedLevel.ObjectiveSets[0];
 
 		LevelName.text=selectedLevel.Name;
 

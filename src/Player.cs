@@ -298,7 +298,6 @@ public class Player : MonoBehaviour {
     }
 
     public void AdjustSpawnRotation(Transform spawn) {
-        Vector3 eulerData = (spawn.eulerAngles);
-        m_touchLook.ForceRotation(eulerData);
+        m_touchLook.ForceRotation(spawn.eulerAngles);
     }
 }
