@@ -4,7 +4,7 @@ public class Character : MonoBehaviour {
 
     /// <summary>
     /// Filler states must stay after StandingUp and in this order: GangMember.SetFiller maps
-    /// FillerType to 3 + index (Idle = 3 … Cheer = 7), and ResetValues treats anything above
+    /// FillerType to Idle + index (Idle = 3 … Cheer = 7), and ResetValues treats anything above
     /// StandingUp as a filler.
     /// </summary>
     public enum animState {

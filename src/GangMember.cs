@@ -167,7 +167,7 @@ public class GangMember : NPC {
 
     public void SetFiller() {
         // Relies on FillerType and the filler part of animState having the same order.
-        Character.animState toState = (Character.animState)(3 + (int)myFillerType);
+        Character.animState toState = (Character.animState)((int)Character.animState.Idle + (int)myFillerType);
         animationCharacter.SetFiller(toState, true);
     }
 
@@ -475,7 +475,7 @@ public class GangMember : NPC {
         // Speed is chosen so the approach takes exactly shankTime.
         shankSpeed = (transform.position - shankPos).magnitude / shankTime;
         // The walk animation speed scales with distance, reaching 1 at 3.5 units.
-        animationCharacter.SetWalking(1f * (Vector3.Distance(targetGangMember.transform.position, transform.position) / 3.5f));
+        animationCharacter.SetWalking(Vector3.Distance(targetGangMember.transform.position, transform.position) / 3.5f);
     }
 
     private void Shank() {

@@ -54,7 +54,7 @@ public class Lightning : MonoBehaviour {
         while(Time.time < (sTime+Duration)) {
             // Normalised 0 to 1 over Duration. For example, Duration 0.5 at 0.25 s gives 0.5.
             float curTime = (Time.time - sTime) / Duration;
-            float modifier = intensityDiff * 1 * curve.Evaluate(curTime);
+            float modifier = intensityDiff * curve.Evaluate(curTime);
             targetLight.intensity = startIntensity + modifier;
 
             yield return new WaitForEndOfFrame();

@@ -51,7 +51,7 @@ public class NPC : MonoBehaviour {
         fracJourney = distCovered / journeyLength;
         transform.position = Vector3.MoveTowards(transform.position, endPos, MoveSpeed * Time.deltaTime);
         // A squared distance of 0.01 means arrival within 0.1 units.
-        if ((transform.position - endPos).sqrMagnitude < 0.010000001f) {
+        if ((transform.position - endPos).sqrMagnitude < 0.1f * 0.1f) {
             UpdatePoint();
         }
 
