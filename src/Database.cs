@@ -227,10 +227,10 @@ public class Database : MonoBehaviour {
             Glasses[i].Unlocked = System.Convert.ToBoolean(PlayerPrefs.GetInt("Glasses" + i + "Unlocked", 0));
         }
 
-        WaveManager tmp = FindObjectOfType(typeof(WaveManager)) as WaveManager;
+        WaveManager waveManager = FindObjectOfType(typeof(WaveManager)) as WaveManager;
 
-        for (int i = 0; i < tmp.iapfunctions.IAPuses.Length; i++) {
-            tmp.iapfunctions.IAPuses[i] = PlayerPrefs.GetInt("IAP" + i + "Uses", 0);
+        for (int i = 0; i < waveManager.iapfunctions.IAPuses.Length; i++) {
+            waveManager.iapfunctions.IAPuses[i] = PlayerPrefs.GetInt("IAP" + i + "Uses", 0);
         }
     }
 

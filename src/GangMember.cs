@@ -231,23 +231,23 @@ public class GangMember : NPC {
         }
 
         List<Node.BehaviourOption> chosenBehaviourList;
-        int subtractProb = 0;
+        int probabilityLeft = 0;
 
         // When re-entering the same node, options already used are dropped, and the roll covers
         // only the probability still left. For example, options 40/30/30 with the first used leave
         // 60, so the roll is 0 to 59, the second option wins below 30, and the third below 60.
         if (node == curNode && history.Count > 0) {
             chosenBehaviourList = new List<Node.BehaviourOption>(node.BehaviourOptions);
-            subtractProb = 100;
+            probabilityLeft = 100;
             foreach (Node.BehaviourOption behaviour in node.BehaviourOptions) {
                 if (history.Contains(behaviour)) {
                     chosenBehaviourList.Remove(behaviour);
-                    subtractProb -= behaviour.Probability;
+                    probabilityLeft -= behaviour.Probability;
                 }
             }
         } else {
             chosenBehaviourList = new List<Node.BehaviourOption>(node.BehaviourOptions);
-            subtractProb = 100;
+            probabilityLeft = 100;
             history.Clear();
         }
 
@@ -255,7 +255,7 @@ public class GangMember : NPC {
         curNode = node;
         // On a fresh node the roll is 0 to 99. Probabilities are percentages, and any share not
         // assigned to an option means idling.
-        int rand = UnityEngine.Random.Range(0, subtractProb);
+        int rand = UnityEngine.Random.Range(0, probabilityLeft);
 
         // Once every option has been used, the member idles at this node.
         if (chosenBehaviourList.Count == 0) {

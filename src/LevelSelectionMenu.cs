@@ -76,13 +76,13 @@ public class LevelSelectionMenu : MonoBehaviour
                 TimerCompleted(setting, i);
                 return;
             }
-            int nextDayUnix = 24*60*60;
-            int nowUnix = DateTime.Now.Hour*3600 + DateTime.Now.Minute*60 + DateTime.Now.Second;
+            int secondsPerDay = 24*60*60;
+            int secondsSinceMidnight = DateTime.Now.Hour*3600 + DateTime.Now.Minute*60 + DateTime.Now.Second;
 
             // Seconds since midnight; the cooldown ends with the day, so viewed at 7200 it leaves
             // 86400 - 7200 = 79200, shown as "22:00:00".
-            int timeLeft = nextDayUnix - nowUnix;
-            if (setting.cooldownStartTime + nextDayUnix <= nowUnix)
+            int timeLeft = secondsPerDay - secondsSinceMidnight;
+            if (setting.cooldownStartTime + secondsPerDay <= secondsSinceMidnight)
             {
                 TimerCompleted(setting, i);
             }
@@ -222,8 +222,8 @@ public class LevelSelectionMenu : MonoBehaviour
 				Star4.fillAmount = Star-3;
 		}
 
-		foreach (GameObject var in Tokens) {
-			var.SetActive (false);
+		foreach (GameObject token in Tokens) {
+			token.SetActive (false);
 		}
 
 		CampaignLevel selectedLevel = LevelManager.instance.Campaign [SelectedButton];

@@ -34,12 +34,12 @@ public class LightningTweened : MonoBehaviour {
             // The next gap is random in the range 0 to MaxTimeTrigger seconds.
             triggerTime = Random.value * MaxTimeTrigger;
             light.intensity = StartIntensity;
-            float tmp = Random.value;
+            float fadeTime = Random.value;
             // The fade lasts a random 0 to 1 s. Thunder is played only for fades over 0.3 s, after
             // a delay of 1 minus the fade, so a 0.8 s fade plays it after 0.2 s.
-            light.DOIntensity(0f, tmp);
-            if (tmp > 0.3) {
-                Invoke("PlaySound", 1f - tmp);
+            light.DOIntensity(0f, fadeTime);
+            if (fadeTime > 0.3) {
+                Invoke("PlaySound", 1f - fadeTime);
             }
             ShowVisuals();
             currentTime = 0f;

@@ -26,19 +26,19 @@ public class MessageCenter : MonoBehaviour {
     public void ShowFeedbackMessage(string message, float length, bool moveUp = false)
     {
 
-        GameObject parentt = GameObject.Instantiate(messageGO);
+        GameObject newMessage = GameObject.Instantiate(messageGO);
 
         // Adding to the list before SetOrder runs puts the newest message at the bottom of the
         // stack.
-        spawnedMessages.Add(parentt.transform);
+        spawnedMessages.Add(newMessage.transform);
 
-        parentt.transform.SetParent( transform);
+        newMessage.transform.SetParent( transform);
 
-        parentt.GetComponent<Text>().text = message;
+        newMessage.GetComponent<Text>().text = message;
 
 
 
-        RectTransform tempTextRect = parentt.GetComponent<RectTransform>();
+        RectTransform tempTextRect = newMessage.GetComponent<RectTransform>();
 
         // Each message spawns at the center's position, then SetOrder slides it to its slot over
         // 0.2 seconds.
@@ -49,12 +49,12 @@ public class MessageCenter : MonoBehaviour {
             tempTextRect.DOLocalMoveY(tempTextRect.localPosition.y + 5, length);
         }
        
-        FadeIn(length, parentt);
+        FadeIn(length, newMessage);
 
 
-        StartCoroutine(waitandFade(length, parentt));
+        StartCoroutine(waitandFade(length, newMessage));
 
-        StartCoroutine(waitandDie(length, parentt));
+        StartCoroutine(waitandDie(length, newMessage));
 
         SetOrder();
     }
@@ -85,14 +85,14 @@ public class MessageCenter : MonoBehaviour {
       
     }
 
-    IEnumerator waitandDie(float length, GameObject freshMeat)
+    IEnumerator waitandDie(float length, GameObject freshText)
     {
 
         yield return new WaitForSeconds(length);
         // Removed from the list before SetOrder so the remaining messages move up and close the
         // gap.
-        spawnedMessages.Remove(freshMeat.transform);
-        Destroy(freshMeat );
+        spawnedMessages.Remove(freshText.transform);
+        Destroy(freshText );
 
         SetOrder();
 
